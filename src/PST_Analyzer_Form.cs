@@ -124,8 +124,8 @@ namespace PST_Migrator_Tracking_File_Reporter
 
         List<String> topFolders = new List<string>();
         /// <summary>
-        /// The setter appends one folder per call instead of replacing, and the getter returns them
-        /// all with a CRLF after each one, including the last.
+        /// The setter appends the folders in its value, one per line, instead of replacing, and the
+        /// getter returns them all with a CRLF after each one, including the last.
         /// </summary>
         public string AddFoldertoList
         {
@@ -142,7 +142,7 @@ namespace PST_Migrator_Tracking_File_Reporter
                 return folders;
             }
             // Duplicates are kept, so assigning the same folder twice lists it twice.
-            set { topFolders.Add(value); }
+            set { topFolders.AddRange(value.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries)); }
         }
         public bool DisconnectReadable
         {
