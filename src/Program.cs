@@ -73,13 +73,12 @@ namespace PST_Migrator_Tracking_File_Reporter
         {
             // The serializer is built from the runtime type, so a derived object is written under
             // its own type.
-            XmlSerializer xsSubmit = new XmlSerializer(o.GetType());
+            XmlSerializer ser = new XmlSerializer(o.GetType());
             var sw = new StringWriter();
             var writer = XmlWriter.Create(sw);
-            xsSubmit.Serialize(writer, o);
+            ser.Serialize(writer, o);
             // The writer is never flushed or closed, so the text read back may be incomplete.
-            var xml = sw.ToString();
-            return xml;
+            return sw.ToString();
         }
         #endregion
 
